@@ -98,7 +98,7 @@ public class GalmeviaMove4 : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             Debug.Log("cop");
-            // Player hp stops at 0. Reaching 0 only logs here; no scene is loaded.
+            // Player hp stops at 0, so any touch at 0 loads Replay again.
             if (player.hp > 0)
             {
                 player.hp--;
@@ -106,6 +106,7 @@ public class GalmeviaMove4 : MonoBehaviour
             if (player.hp == 0)
             {
                 Debug.Log("mort");
+                SceneManager.LoadScene("Replay");
             }
         }
     }

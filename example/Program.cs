@@ -66,7 +66,8 @@ public class Level
 
     static void Main(string[] args)
     {
-        Level level = Build(args.Length > 0 ? args[0] : "GalmeviaMove");
+        string scriptName = args.Length > 0 ? args[0] : "GalmeviaMove";
+        Level level = Build(scriptName);
         NavMeshAgent agent = level.enemy.GetComponent<NavMeshAgent>();
 
         level.Deliver("Start", "Start");
@@ -78,12 +79,16 @@ public class Level
         level.Deliver("FixedUpdate, player in reach", "FixedUpdate");
         Collider wall = new GameObject("Wall").AddComponent<Collider>();
         level.Deliver("OnTriggerEnter, untagged collider", "OnTriggerEnter", wall);
-        // The player is touched last: at 0 hp Replay loads, which ends the level's objects.
         while (level.script.hp > 0)
         {
             level.Deliver("Hit", "Hit");
         }
         level.Deliver("FixedUpdate, dead", "FixedUpdate");
+        level.Deliver("OnTriggerEnter, player, enemy dead", "OnTriggerEnter", level.player.GetComponent<Collider>());
+        // A live enemy touches the player last, in the level built anew: at 0 hp Replay loads,
+        // which ends the level's objects.
+        level = Build(scriptName);
+        level.Deliver("Start", "Start");
         FPSShoot player = level.player.GetComponent<FPSShoot>();
         while (player.hp > 0)
         {

@@ -49,9 +49,12 @@ public class GalmeviaMove2 : MonoBehaviour
         if (hp > 0)
         {
             AudioSource audio = GetComponent<AudioSource>();
-            audio.Play();
+            if (!audio.isPlaying)
+            {
+                audio.Play();
+            }
             agent.SetDestination(target.position);
-            if ((agent.velocity.x > 0.2f) || (agent.velocity.z > 0.2f))
+            if ((Mathf.Abs(agent.velocity.x) > 0.2f) || (Mathf.Abs(agent.velocity.z) > 0.2f))
             {
                 agent.transform.forward = agent.velocity.normalized;
             }
@@ -95,7 +98,7 @@ public class GalmeviaMove2 : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("Player"))
+        if (hp > 0 && other.CompareTag("Player"))
         {
             Debug.Log("cop");
             // Player hp stops at 0, so any touch at 0 loads Replay again.

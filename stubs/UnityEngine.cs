@@ -144,6 +144,11 @@ namespace UnityEngine
         {
             return Math.Clamp(value, min, max);
         }
+
+        public static float Abs(float value)
+        {
+            return Math.Abs(value);
+        }
     }
 
     public static class Time
@@ -177,10 +182,14 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public bool isPlaying { get; private set; }
+        // The playback position in seconds: the engine advances it while the clip plays.
+        public float time;
 
+        // Starts the clip from its beginning, also when it is playing.
         public void Play()
         {
             isPlaying = true;
+            time = 0;
         }
 
         public void Stop()

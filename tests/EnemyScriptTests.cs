@@ -34,10 +34,13 @@ public class EnemyScriptTests
         level.enemy.SendMessage("FixedUpdate");
         Assert.Equal(level.player.transform.position, agent.destination);
         Assert.Equal(new Vector3(0, 0, -1), level.enemy.transform.forward);
-        Assert.True(level.enemy.GetComponent<AudioSource>().isPlaying);
+        AudioSource audio = level.enemy.GetComponent<AudioSource>();
+        Assert.True(audio.isPlaying);
+        audio.time = 0.5f;
 
         agent.velocity = new Vector3(1.75f, 0, 0);
         level.enemy.SendMessage("FixedUpdate");
+        Assert.Equal(0.5f, audio.time);
         Assert.Equal(new Vector3(1, 0, 0), level.enemy.transform.forward);
         Assert.Equal(0.5f, level.enemy.GetComponent<Animator>().GetFloat("speedPercent"));
     }
@@ -73,7 +76,7 @@ public class EnemyScriptTests
     }
 
     [Theory, MemberData(nameof(Scripts))]
-    public void HoldsStillWhenDead(string scriptName)
+    public void HoldsStillAndHarmlessWhenDead(string scriptName)
     {
         Level level = Started(scriptName);
         level.script.hp = 0;
@@ -82,6 +85,9 @@ public class EnemyScriptTests
         level.enemy.SendMessage("FixedUpdate");
         Assert.Equal(new Vector3(5, 0, 0), level.enemy.GetComponent<NavMeshAgent>().destination);
         Assert.False(level.enemy.GetComponent<AudioSource>().isPlaying);
+
+        level.enemy.SendMessage("OnTriggerEnter", level.player.GetComponent<Collider>());
+        Assert.Equal(3f, level.player.GetComponent<FPSShoot>().hp);
     }
 
     [Theory, MemberData(nameof(Scripts))]
